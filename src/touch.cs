@@ -114,7 +114,7 @@ public class touch : MonoBehaviour
 	public float timerM = 0;
 	private float maxtimerM = 6;
 	
-	string leaderboardID = "YOUR_LEADERBOARD_ID";
+	string leaderboardID = GPGSIds.leaderboard_best_score;
 	
 	public Text score;
 	public Text scoreN;
@@ -1502,6 +1502,7 @@ public class touch : MonoBehaviour
 		    this.rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened;
 		    this.rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted;
 		    this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+		    this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
 		    this.rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
         }
         if(this.banner != null)
