@@ -236,6 +236,7 @@ public class touch : MonoBehaviour
 		curlevel = 1;
 		// Integer Range excludes 5, so the first picture is 3 or 4.
 		descurlevel = UnityEngine.Random.Range(3 , 5);
+		predescurlevel = descurlevel;
 		
 		// A stored 0, including the unset default, means sound and music are on.
 		soundOn = PlayerPrefs.GetInt("Sound") == 0 ? true : false;

@@ -34,18 +34,20 @@ public class GameTests : Play
 	}
 
 	/// <summary>
-	/// Every level picture with only the given pixels, so a level takes that many launches.
+	/// Level picture k holds only the pixels that pixels(k) gives.
 	/// </summary>
-	static Action<touch> Pictures(params (int index, float alpha)[] pixels) => t =>
+	static Action<touch> Pictures(Func<int, (int index, float alpha)[]> pixels) => t =>
 	{
-		foreach (Texture2D picture in t.tex)
+		for (int k = 0; k < t.tex.Length; k++)
 		{
 			Color[] c = new Color[81];
-			foreach (var p in pixels)
+			foreach (var p in pixels(k))
 				c[p.index] = new Color(1, 1, 1, p.alpha);
-			picture.SetPixels(c);
+			t.tex[k].SetPixels(c);
 		}
 	};
+
+	int Lit => Array.FindIndex(Cells, c => c.color == new Color(0.2f, 0.2f, 0.2f, 0));
 
 	[Fact]
 	public void GameStartsAtLevelOneWithTheSavedBest()
@@ -171,8 +173,10 @@ public class GameTests : Play
 	[Fact]
 	public void LevelCompleteUnlocksTheNextUpToTheCongratulations()
 	{
-		Game(before: Pictures((40, 1)));
+		Game(before: Pictures(k => new[] { (k, 1f) }));
+		int lit = Lit;
 		Launch();
+		Assert.NotEqual(lit, Lit);
 		Assert.True(g.panelNext.activeSelf);
 		Assert.Equal("Level 2\n Great Job!", g.nextLevelT.text);
 		Assert.Equal(0, Time.timeScale);
@@ -187,9 +191,11 @@ public class GameTests : Play
 		for (int level = 2; level <= 20; level++)
 		{
 			// The block of the last level stood still under the panel: it must fly clear first.
+			lit = Lit;
 			Do("wait 0.5");
 			Launch();
 			Do("tap playNextLevelAnim", "tap arrangeNewLevel");
+			Assert.NotEqual(lit, Lit);
 		}
 		Assert.True(g.panelCongo.activeSelf);
 		Assert.Equal(20, PlayerPrefs.GetInt("maxLevel"));
@@ -198,7 +204,7 @@ public class GameTests : Play
 	[Fact]
 	public void PictureRowsAreReadFlippedAndOnlyOpaquePixelsCount()
 	{
-		Game(before: Pictures((0, 1), (1, 0.5f), (80, 1)));
+		Game(before: Pictures(k => new[] { (0, 1f), (1, 0.5f), (80, 1f) }));
 				Assert.Equal("2 Left", g.scoreCounter.text);
 		Assert.Equal(new[] { 8, 72 }, Enumerable.Range(0, 81).Where(i => Cells[i].color == new Color(0.2f, 0.2f, 0.2f, 0)));
 	}
