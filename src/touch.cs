@@ -198,12 +198,6 @@ public class touch : MonoBehaviour
         rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
         rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
         rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
-
-        interstitial.OnAdLoaded += HandleOnAdLoaded;
-        interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
-        interstitial.OnAdOpening += HandleOnAdOpened;
-        interstitial.OnAdClosed += HandleOnAdClosed;
-        interstitial.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 		
 		ripe = GetComponent<AudioSource>();
 
@@ -1285,6 +1279,7 @@ public class touch : MonoBehaviour
 	{
 		heartLife = 3;
 		timerM = maxtimerM;
+		CallHeartUI();
 		
 		DestroyActiveBlock();
 	}
@@ -1590,6 +1585,11 @@ public class touch : MonoBehaviour
 		string ac1 = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
         this.interstitial = new InterstitialAd(ac1);
+        interstitial.OnAdLoaded += HandleOnAdLoaded;
+        interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+        interstitial.OnAdOpening += HandleOnAdOpened;
+        interstitial.OnAdClosed += HandleOnAdClosed;
+        interstitial.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 
         AdRequest request = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID").Build();
 		

@@ -171,6 +171,14 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void EachTimeUpShowsAnInterstitialThatReloadsTheAds()
+	{
+		Game();
+		Do("tap timeUp", "tap timeUp");
+		Assert.Equal(2, Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Closed"));
+	}
+
+	[Fact]
 	public void LevelCompleteUnlocksTheNextUpToTheCongratulations()
 	{
 		Game(before: Pictures(k => new[] { (k, 1f) }));
@@ -237,6 +245,15 @@ public class GameTests : Play
 		Do("wait 10");
 		Assert.True(g.BG.color == Html("#000") && g.ColorMUI.color != Color.black);
 		Assert.Equal(g.ColorMUI.color, Buttons[Target - 1].GetComponent<Image>().color);
+	}
+
+	[Fact]
+	public void LifePowerDrawsTheRefilledHeartsAndRemovesTheHeldBlock()
+	{
+		Game();
+		Do("wait 6.1", "touch 540 1200", "wait 0.5", "tap powerLife");
+		Assert.Equal(3, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
+		Assert.Equal(0, Blocks);
 	}
 
 	[Fact]

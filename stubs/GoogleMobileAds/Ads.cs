@@ -1,6 +1,8 @@
-// Stand-in for the Google Mobile Ads SDK (AdMob). No ad service is reached: an ad loads at once,
-// and a loaded ad that is shown plays to its end and writes one line naming it.
+// Stand-in for the Google Mobile Ads SDK (AdMob). No ad service is reached: an ad loads on the
+// engine stand-in's next frame, as a real one reports later, and a loaded ad that is shown plays
+// to its end and writes one line naming it.
 using System;
+using UnityEngine;
 
 #pragma warning disable 67
 
@@ -42,11 +44,11 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() => loaded;
 
-		protected void Load()
+		protected void Load() => Engine.NextFrame(() =>
 		{
 			loaded = true;
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
-		}
+		});
 
 		/// <summary>
 		/// A shown ad is used up until the next load: opening, what the player watches, closing.

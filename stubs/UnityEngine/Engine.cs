@@ -18,6 +18,7 @@ namespace UnityEngine
 		internal static List<(MonoBehaviour b, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
 		static List<(MonoBehaviour b, IEnumerator routine, float at)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
 		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+		static List<Action> nextFrame = new List<Action>();
 
 		/// <summary>
 		/// The live objects of the running scene, in the order they were made.
@@ -37,13 +38,22 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame of dt seconds: Start where due; while time runs, FixedUpdate and the physics
-		/// step; the host's events; Update; due Invoke calls and coroutines; then due destroys.
+		/// Runs the action at the start of the next frame, as a service that answers later does.
+		/// </summary>
+		internal static void NextFrame(Action action) => nextFrame.Add(action);
+
+		/// <summary>
+		/// One frame of dt seconds: what was handed on to it; Start where due; while time runs,
+		/// FixedUpdate and the physics step; the host's events; Update; due Invoke calls and
+		/// coroutines; then due destroys.
 		/// </summary>
 		public static void Frame(float dt, Action events = null)
 		{
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
+			List<Action> due = nextFrame;
+			nextFrame = new List<Action>();
+			due.ForEach(Guard);
 			foreach (MonoBehaviour b in Running())
 				if (!b.started && b)
 				{
@@ -95,6 +105,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Clear();
+			nextFrame.Clear();
 			Time.time = 0;
 			Time.timeScale = 1;
 			Input.finger = null;

@@ -18,9 +18,15 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 	}
 
+	/// <summary>
+	/// Keeps its value within 0..maxValue, as Unity's slider does, whichever of the two is set last.
+	/// </summary>
 	public class Slider : Behaviour
 	{
-		public float value, maxValue = 1;
+		float current, max = 1;
+
+		public float value { get => current; set => current = Math.Clamp(value, 0, max); }
+		public float maxValue { get => max; set { max = value; this.value = current; } }
 	}
 }
 
