@@ -293,7 +293,7 @@ public class touch : MonoBehaviour
 			powerDone = true;
 			Invoke("powerSlowReset" , 10);
 		}
-		else
+		else if(!powerS)
 		{
 			MainTimer();
 		}
@@ -374,7 +374,7 @@ public class touch : MonoBehaviour
 				oldtpos = tpos;
 			}
 			
-			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
+			if ((touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) && ikcube != null)
 			{
 				Vector2 tpos = Camera.main.ScreenToWorldPoint(touch.position);
 				clickTimer();
@@ -406,7 +406,7 @@ public class touch : MonoBehaviour
 			oldtpos = tpos;
 		}
 		
-		if (Input.GetMouseButton(0))
+		if (Input.GetMouseButton(0) && ikcube != null)
 		{
 			Vector2 tpos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			clickTimer();
@@ -417,7 +417,7 @@ public class touch : MonoBehaviour
 		
 		if (Input.GetMouseButtonUp(0))
 		{
-			if(!checkQuad(Input.mousePosition))
+			if(!checkQuad(Input.mousePosition) && !pressed)
 				return;
 			clickUp ();
 		}
@@ -495,6 +495,8 @@ public class touch : MonoBehaviour
 		endDone = false;
 		
 		ContinueCalled = true;
+		// The level goes on, so its blocks are added at its end and not at this game end too.
+		totalBlock = totalBlock - totalBlockcur;
 		
 		heartLife = 1;
 		CallHeartUI();
@@ -609,7 +611,6 @@ public class touch : MonoBehaviour
 			// whole 9x9 texture.
 			oldLevelI.GetComponent<Image>().sprite = Sprite.Create(tex[descurlevel-1] , new Rect(0.0f , 0.0f , 9.0f , 9.0f), new Vector2(0,0));
 
-			timerM = maxtimerM;
 		
 			sl.maxValue = maxtimerM;
 			
@@ -654,6 +655,7 @@ public class touch : MonoBehaviour
 			predescurlevel = descurlevel;
 			
 			setLevelDifficulty();
+			timerM = maxtimerM;
 			
 			// Blocks launched this level are added to the saved lifetime total, and the per-level
 			// counter restarts.
@@ -1476,7 +1478,7 @@ public class touch : MonoBehaviour
             }
             else if (this.interstitial.IsLoaded())
             {
-                interstitial.Show();
+                ShowInterstitial(true);
             }
             else
             {
@@ -1584,6 +1586,8 @@ public class touch : MonoBehaviour
     {
 		string ac1 = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
+		if(this.interstitial != null)
+			this.interstitial.Destroy();
         this.interstitial = new InterstitialAd(ac1);
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;

@@ -165,7 +165,7 @@ public class tutorial : MonoBehaviour
 				dir = t1 - oldtpos;
 				oldtpos = t1;
 			}
-			if (t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary)
+			if ((t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary) && pressed)
 			{
 				Vector2 t1 = Camera.main.ScreenToWorldPoint(t.position);
 				clickTimer();
@@ -174,7 +174,7 @@ public class tutorial : MonoBehaviour
 				dir = t1 - oldtpos;
 				oldtpos = t1;
 			}
-			if (t.phase == TouchPhase.Ended)
+			if (t.phase == TouchPhase.Ended && pressed)
 			{
 				clickUp();
 			}
@@ -195,7 +195,7 @@ public class tutorial : MonoBehaviour
 			dir = wspos - oldtpos;
 			oldtpos = wspos;
 		}
-		if (Input.GetMouseButton(0))
+		if (Input.GetMouseButton(0) && pressed)
 		{
 			if (!checkQuad(Input.mousePosition))
 			{
@@ -211,7 +211,7 @@ public class tutorial : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			if (!checkQuad(Input.mousePosition)) return;
+			if (!checkQuad(Input.mousePosition) && !pressed) return;
 			clickUp();
 		}
 

@@ -110,7 +110,9 @@ public class GameTests : Play
 	public void ShortHoldsWrongColoursAndPressesOutsideThePlayAreaLaunchNothing()
 	{
 		Game();
-		Do("tap Cb" + Target, "touch 540 1200", "wait 0.5", "lift");
+		Do("tap Cb" + Target, "touch 540 200", "wait 1.2", "lift", "press 540 200", "wait 1.2", "release");
+		Assert.DoesNotContain("Exception", Out);
+		Do("touch 540 1200", "wait 0.5", "lift");
 		Do("tap Cb" + (Target % 4 + 1), "touch 540 1200", "wait 1.2");
 		Assert.True(g.buttonIndi.activeSelf);
 		Do("lift", "tap Cb" + Target, "touch 540 200", "wait 1.2");
@@ -152,6 +154,7 @@ public class GameTests : Play
 		Assert.Contains("ad: interstitial shown", Out);
 		Assert.True(g.panelContinue.activeSelf && g.gameEnded);
 		Do("tap CallVideoAd");
+		int loaded = Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Loaded");
 		Assert.Contains("ad: rewarded video shown", Out);
 		Assert.False(g.panelContinue.activeSelf);
 		Assert.Equal(1, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
@@ -159,6 +162,7 @@ public class GameTests : Play
 
 		// Once the continue is used, only a score over 1500 brings the panel back.
 		Do("wait 6.1");
+		Assert.Equal(loaded + 1, Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Loaded"));
 		Assert.True(g.panelRetry.activeSelf && !g.panelContinue.activeSelf);
 		Do("restart", "wait 18.1", "tap CallVideoAd");
 		g = Find("controller").GetComponent<touch>();

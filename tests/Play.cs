@@ -24,6 +24,7 @@ public abstract class Play
 		UnityEngine.Random.InitState(seed);
 		PlayGamesPlatform.Instance.localUser.authenticated = false;
 		Console.SetOut(output);
+		Console.SetError(output);
 		Program.Load(tutorial);
 		GameObject controller = Engine.Find("controller");
 		before?.Invoke(controller);

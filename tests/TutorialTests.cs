@@ -18,10 +18,13 @@ public class TutorialTests : Play
 	public void OneMatchedDropAStepUntilDone()
 	{
 		Tutorial();
-		Do("tap Cb1", "touch 540 1200", "wait 1.2", "lift");
+		Do("touch 540 1200", "wait 1.2", "lift", "tap Cb1", "touch 540 1200", "wait 1.2", "lift");
 		Assert.Equal(1, Step);
 		Do("tap Cb3");
 		Assert.Equal(2, Step);
+		// Presses that begin outside the play area are not held.
+		Do("touch 540 200", "wait 1.2", "lift", "press 540 200", "press 540 1200", "wait 1.2", "release");
+		Assert.DoesNotContain("Exception", Out);
 		Drop(3);
 		Assert.Equal(3, Step);
 		Assert.Equal(Html("#f44336"), t.ColorMUI.color);

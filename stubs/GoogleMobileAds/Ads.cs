@@ -41,11 +41,14 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		bool loaded;
+		protected bool destroyed;
 
 		public bool IsLoaded() => loaded;
 
 		protected void Load() => Engine.NextFrame(() =>
 		{
+			if (destroyed)
+				return;
 			loaded = true;
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		});
@@ -94,6 +97,11 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request) => Load();
 		public void Show() => Show("interstitial", null);
+
+		/// <summary>
+		/// Releases the ad: a load still on its way no longer arrives.
+		/// </summary>
+		public void Destroy() => destroyed = true;
 	}
 
 	public class RewardBasedVideoAd : Ad
