@@ -154,7 +154,7 @@ public class GameTests : Play
 		Assert.Contains("ad: interstitial shown", Out);
 		Assert.True(g.panelContinue.activeSelf && g.gameEnded);
 		Do("tap CallVideoAd");
-		int loaded = Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Loaded");
+		int loaded = Lines("Interstitial Ad Loaded");
 		Assert.Contains("ad: rewarded video shown", Out);
 		Assert.False(g.panelContinue.activeSelf);
 		Assert.Equal(1, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
@@ -162,7 +162,7 @@ public class GameTests : Play
 
 		// Once the continue is used, only a score over 1500 brings the panel back.
 		Do("wait 6.1");
-		Assert.Equal(loaded + 1, Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Loaded"));
+		Assert.Equal(loaded + 1, Lines("Interstitial Ad Loaded"));
 		Assert.True(g.panelRetry.activeSelf && !g.panelContinue.activeSelf);
 		Do("restart", "wait 18.1", "tap CallVideoAd");
 		g = Find("controller").GetComponent<touch>();
@@ -171,7 +171,7 @@ public class GameTests : Play
 		Assert.True(g.panelContinue.activeSelf);
 
 		// Each video closes once, for the running scene only.
-		Assert.Equal(2, Out.Split('\n').Count(l => l.Trim() == "Reward Ad Closed"));
+		Assert.Equal(2, Lines("Reward Ad Closed"));
 	}
 
 	[Fact]
@@ -179,7 +179,7 @@ public class GameTests : Play
 	{
 		Game();
 		Do("tap timeUp", "tap timeUp");
-		Assert.Equal(2, Out.Split('\n').Count(l => l.Trim() == "Interstitial Ad Closed"));
+		Assert.Equal(2, Lines("Interstitial Ad Closed"));
 	}
 
 	[Fact]
@@ -321,7 +321,7 @@ public class GameTests : Play
 		Assert.Equal(Color.white, icon.color);
 
 		Do("wait 11");
-		Assert.Equal(3, Out.Split('\n').Count(l => l.Trim() == "sound: bgMNormal"));
+		Assert.Equal(3, Lines("sound: bgMNormal"));
 
 		ThemeDecider theme = Find("themeDecider").GetComponent<ThemeDecider>();
 		Assert.Equal(new[] { theme.color1, theme.color2, theme.color3 }, theme.colorTheme);

@@ -40,6 +40,11 @@ public abstract class Play
 
 	protected string Out => output.ToString();
 
+	/// <summary>
+	/// How many printed lines read exactly line.
+	/// </summary>
+	protected int Lines(string line) => Out.Split('\n').Count(l => l.Trim() == line);
+
 	protected static GameObject Find(string name) => Engine.Find(name);
 
 	protected static int Hearts(params GameObject[] hearts) => hearts.Count(h => h.activeSelf);
