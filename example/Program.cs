@@ -128,7 +128,7 @@ public static class Program
 
 	static string Hex(Color c, bool alpha = false) => "#" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Take(alpha ? 4 : 3).Select(v => ((int)Math.Round(v * 255)).ToString("X2")));
 
-	static int Hearts(params GameObject[] hearts) => hearts.Count(h => h.activeSelf);
+	public static int Hearts(params GameObject[] hearts) => hearts.Count(h => h.activeSelf);
 
 	static string Countdown(float value, float max) => string.Format(CultureInfo.InvariantCulture, "countdown {0:0.00}/{1:0.##}", value, max);
 

@@ -55,7 +55,7 @@ public class GameTests : Play
 		Game(before: t => PlayerPrefs.SetFloat("BestScore", 250));
 		Assert.Equal("Level 1", g.levelT.text);
 		Assert.Equal("250", g.scoreB.text);
-		Assert.Equal(3, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
+		Assert.Equal(3, Program.Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
 		Assert.Equal("81 Left", g.scoreCounter.text);
 		Assert.Equal(new[] { -670f, -640, -640, -640 }, Buttons.Select(b => b.GetComponent<RectTransform>().anchoredPosition.y));
 		Assert.InRange(Target, 1, 4);
@@ -128,7 +128,7 @@ public class GameTests : Play
 	{
 		Game();
 		Do("wait 6.1");
-		Assert.Equal(2, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
+		Assert.Equal(2, Program.Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
 		Assert.InRange(g.sl.value, 5.8f, 6);
 		Launch();
 		Assert.InRange(g.sl.value, 5, 6);
@@ -157,7 +157,7 @@ public class GameTests : Play
 		int loaded = Lines("Interstitial Ad Loaded");
 		Assert.Contains("ad: rewarded video shown", Out);
 		Assert.False(g.panelContinue.activeSelf);
-		Assert.Equal(1, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
+		Assert.Equal(1, Program.Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
 		Assert.Equal(1, Time.timeScale);
 
 		// Once the continue is used, only a score over 1500 brings the panel back.
@@ -256,7 +256,7 @@ public class GameTests : Play
 	{
 		Game();
 		Do("wait 6.1", "touch 540 1200", "wait 0.5", "tap powerLife");
-		Assert.Equal(3, Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
+		Assert.Equal(3, Program.Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
 		Assert.Equal(0, Blocks);
 	}
 

@@ -47,8 +47,6 @@ public abstract class Play
 
 	protected static GameObject Find(string name) => Engine.Find(name);
 
-	protected static int Hearts(params GameObject[] hearts) => hearts.Count(h => h.activeSelf);
-
 	/// <summary>
 	/// A full charge and release on the play area, then time for the block to fly clear.
 	/// </summary>

@@ -10,7 +10,7 @@ public class TutorialTests : Play
 
 	int Step => System.Array.FindIndex(Steps, s => s.activeSelf) + 1;
 
-	int HeartsShown => Hearts(t.heart1UI, t.heart2UI, t.heart3UI);
+	int HeartsShown => Program.Hearts(t.heart1UI, t.heart2UI, t.heart3UI);
 
 	void Tutorial() => t = Start(true).GetComponent<tutorial>();
 
