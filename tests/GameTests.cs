@@ -217,7 +217,7 @@ public class GameTests : Play
 	public void PictureRowsAreReadFlippedAndOnlyOpaquePixelsCount()
 	{
 		Game(before: Pictures(k => new[] { (0, 1f), (1, 0.5f), (80, 1f) }));
-				Assert.Equal("2 Left", g.scoreCounter.text);
+		Assert.Equal("2 Left", g.scoreCounter.text);
 		Assert.Equal(new[] { 8, 72 }, Enumerable.Range(0, 81).Where(i => Cells[i].color == new Color(0.2f, 0.2f, 0.2f, 0)));
 	}
 
