@@ -130,6 +130,8 @@ public static class Program
 
 	public static int Hearts(params GameObject[] hearts) => hearts.Count(h => h.activeSelf);
 
+	public static int Blocks() => Engine.Objects.Count(o => o.name == "kcube(Clone)");
+
 	static string Countdown(float value, float max) => string.Format(CultureInfo.InvariantCulture, "countdown {0:0.00}/{1:0.##}", value, max);
 
 	/// <summary>
@@ -154,6 +156,6 @@ public static class Program
 			shows += " banner";
 		return "screen: " + g.levelT.text + " | score " + g.score.text + " best " + g.scoreB.text + " " + g.scoreMul.text + " | " + g.scoreCounter.text
 			+ " | hearts " + Hearts(g.heart1UI, g.heart2UI, g.heart3UI) + " | " + Countdown(g.sl.value, g.sl.maxValue) + " | target " + Hex(g.ColorMUI.color)
-			+ " | button " + lowered + " down | shows:" + (shows == "" ? " nothing" : " " + shows.Trim()) + " | blocks " + Engine.Objects.Count(o => o.name == "kcube(Clone)");
+			+ " | button " + lowered + " down | shows:" + (shows == "" ? " nothing" : " " + shows.Trim()) + " | blocks " + Blocks();
 	}
 }

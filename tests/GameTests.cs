@@ -24,8 +24,6 @@ public class GameTests : Play
 
 	Image[] Cells => g.designUi.transform.Cast<Transform>().Select(c => c.GetComponent<Image>()).ToArray();
 
-	int Blocks => Engine.Objects.Count(o => o.name == "kcube(Clone)");
-
 	void LaunchUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 60 && !done(); i++)
@@ -73,7 +71,7 @@ public class GameTests : Play
 		Assert.Equal("x 4", g.scoreMul.text);
 		Assert.Equal("80 Left", g.scoreCounter.text);
 		Assert.Equal(1, Cells.Count(i => i.color == new Color(0.35f, 0.35f, 0.35f)));
-		Assert.Equal(1, Blocks);
+		Assert.Equal(1, Program.Blocks());
 		for (int i = 0; i < 4; i++)
 		{
 			targets.Add(g.ColorMUI.color);
@@ -89,7 +87,7 @@ public class GameTests : Play
 		Game();
 		Do("tap Cb" + Target, "press 540 1200", "wait 1.2", "release");
 		Assert.Equal("18", g.score.text);
-		Assert.Equal(1, Blocks);
+		Assert.Equal(1, Program.Blocks());
 	}
 
 	[Fact]
@@ -118,7 +116,7 @@ public class GameTests : Play
 		Do("lift", "tap Cb" + Target, "touch 540 200", "wait 1.2");
 		Assert.Null(Find("fillTimer(Clone)"));
 		Do("lift", "wait 0.1");
-		Assert.Equal(0, Blocks);
+		Assert.Equal(0, Program.Blocks());
 		Assert.Equal("0", g.score.text);
 		Assert.Equal("81 Left", g.scoreCounter.text);
 	}
@@ -257,7 +255,7 @@ public class GameTests : Play
 		Game();
 		Do("wait 6.1", "touch 540 1200", "wait 0.5", "tap powerLife");
 		Assert.Equal(3, Program.Hearts(g.heart1UI, g.heart2UI, g.heart3UI));
-		Assert.Equal(0, Blocks);
+		Assert.Equal(0, Program.Blocks());
 	}
 
 	[Fact]
@@ -281,7 +279,7 @@ public class GameTests : Play
 		Assert.Contains("vibrate(200)", Out);
 		Assert.Contains("sound: destroyS", Out);
 		Assert.NotNull(Find("destroyFx(Clone)"));
-		Assert.Equal(1, Blocks);
+		Assert.Equal(1, Program.Blocks());
 		Do("lift", "wait 0.5");
 		GameObject first = Find("kcube(Clone)");
 		Assert.Equal(2, first.GetComponent<Rigidbody2D>().velocity.magnitude, 3);
