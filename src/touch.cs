@@ -492,11 +492,13 @@ public class touch : MonoBehaviour
 		PlayerPrefs.SetInt("restartCount" , 3);
 		
 		gameEnded = false;
+		// The level goes on, so the blocks that EndGame added come out once; they are added at the
+		// level's end.
+		if(endDone)
+			totalBlock = totalBlock - totalBlockcur;
 		endDone = false;
 		
 		ContinueCalled = true;
-		// The level goes on, so its blocks are added at its end and not at this game end too.
-		totalBlock = totalBlock - totalBlockcur;
 		
 		heartLife = 1;
 		CallHeartUI();
