@@ -433,7 +433,7 @@ public class touch : MonoBehaviour
 	{
 		fillTimer.GetComponent<Image>().fillAmount = 0;
 
-			filler = Instantiate(fillTimer , new Vector3(tpos.x - Screen.width/2 , tpos.y - Screen.height/2 , 0) , Quaternion.identity) as GameObject;
+			filler = Instantiate(fillTimer , new Vector3(tpos.x - Screen.width/2 , tpos.y - Screen.height/2 , 0) , Quaternion.identity);
 			filler.transform.SetParent(canvas.transform , false);
 
 		// Moves the ring four places back so it draws beneath the later UI siblings.
@@ -458,7 +458,7 @@ public class touch : MonoBehaviour
 		int coin = UnityEngine.Random.value < 0.5 ? 0 : 1;
 		Sprite id = coin == 0 ? power1 : power2;
 		
-		GameObject gg = Instantiate(power, spawnP , Quaternion.identity) as GameObject;
+		GameObject gg = Instantiate(power, spawnP , Quaternion.identity);
 		gg.transform.SetParent(WallUI , false);
 		gg.GetComponent<powerHandler>().touche = this;
 		gg.GetComponent<powerHandler>().powaId = coin;
@@ -521,7 +521,7 @@ public class touch : MonoBehaviour
 			p2.startColor = Color.white;
 		}
 		
-		GameObject ss = Instantiate(destroyFx , ikcube.transform.position , Quaternion.identity) as GameObject;
+		GameObject ss = Instantiate(destroyFx , ikcube.transform.position , Quaternion.identity);
 		
 		Destroy(ss , 1.2f);
 
@@ -921,7 +921,7 @@ public class touch : MonoBehaviour
 		kcube.GetComponent<randomForce>().inMenuTut = false;
 		kcube.GetComponent<randomForce>().auto = false;
 		
-		ikcube = Instantiate(kcube , new Vector3(tpos.x , tpos.y , 0) , Quaternion.identity) as GameObject;
+		ikcube = Instantiate(kcube , new Vector3(tpos.x , tpos.y , 0) , Quaternion.identity);
 		ikcube.GetComponent<randomForce>().colorID = ColorM.color;
 		ikcube.GetComponent<randomForce>().touche = this;
 		
@@ -941,7 +941,7 @@ public class touch : MonoBehaviour
 			tail.GetComponent<TrailRenderer>().startColor = tempColor;
 		}
 		
-		trailg = Instantiate(tail, new Vector3(tpos.x , tpos.y , 0) , Quaternion.identity) as GameObject;
+		trailg = Instantiate(tail, new Vector3(tpos.x , tpos.y , 0) , Quaternion.identity);
 		trailg.transform.parent = ikcube.transform;
 		
 		scoreNa.Play("scoreN");

@@ -226,7 +226,7 @@ public class tutorial : MonoBehaviour
 		ColorUtility.TryParseHtmlString(color1[curID], out tempColor);
 		fillTimer.GetComponent<Image>().color = tempColor;
 		fillTimer.GetComponent<Image>().fillAmount = 0;
-		filler = Instantiate(fillTimer, new Vector3(tpos.x - Screen.width / 2, tpos.y - Screen.height / 2, 0), Quaternion.identity) as GameObject;
+		filler = Instantiate(fillTimer, new Vector3(tpos.x - Screen.width / 2, tpos.y - Screen.height / 2, 0), Quaternion.identity);
 		filler.transform.SetParent(canvas.transform, false);
 		// Moves it four places back in sibling order so the last four canvas children draw over
 		// it.
@@ -303,7 +303,7 @@ public class tutorial : MonoBehaviour
 		// auto is cleared on the prefab just for the Instantiate call so the copy starts with it
 		// off, then the prefab is restored.
 		kcube.GetComponent<randomForce>().auto = false;
-		ikcube = Instantiate(kcube, new Vector3(tpos.x, tpos.y, 0), Quaternion.identity) as GameObject;
+		ikcube = Instantiate(kcube, new Vector3(tpos.x, tpos.y, 0), Quaternion.identity);
 		ikcube.GetComponent<randomForce>().colorID = ColorM.color;
 		kcube.GetComponent<randomForce>().auto = true;
 		// The block stays gray and raw until a release with a full charge gives it the target
