@@ -223,7 +223,7 @@ public class touch : MonoBehaviour
 
 		bscore = PlayerPrefs.GetFloat("BestScore" , 0);
 		
-		scoreB.text = string.Empty + bscore.ToString("F0");
+		scoreB.text = bscore.ToString("F0");
 
 		maxlevel = PlayerPrefs.GetInt("maxLevel" , 1);
 
@@ -890,13 +890,13 @@ public class touch : MonoBehaviour
 	
 	void CallGUI()
 	{
-		score.text = string.Empty + oscore.ToString("F0");
+		score.text = oscore.ToString("F0");
 		scoreN.text = "+ " + tScore.ToString("F0");
 		scoreMul.text = "x " + cubeCount;
 		scoreCounter.text = (totalBlockDesign - totalBlockcur) + " Left";
 		
-		scoreP.text = string.Empty + oscore.ToString("F0");
-		scoreB.text = string.Empty + bscore.ToString("F0") ;
+		scoreP.text = oscore.ToString("F0");
+		scoreB.text = bscore.ToString("F0");
 		levelT.text = "Level " + curlevel;
 	}	
 	
