@@ -1324,20 +1324,19 @@ public class touch : MonoBehaviour
 		totalBlockDesign = 0;
 		Color[] pix = tex[setlevel-1].GetPixels();
 		
-		int cc1 =  designUi.transform.childCount - 1;
-		int ccc = 0;
+		int cell = 0;
 		foreach (Transform child in designUi.transform)
 		{
 			// Children run row by row from the top, while texture row 0 is the bottom, so rows are
 			// flipped. Child 0 (x 0, y 0) reads pixel 72, and child 10 (x 1, y 1) reads 72 - 9 + 1
 			// = 64.
-			int x = ccc % 9;
-			int y = ccc / 9;
-			int iii = 72 - (9 * y) + x;
-			ccc++;
+			int x = cell % 9;
+			int y = cell / 9;
+			int pixel = 72 - (9 * y) + x;
+			cell++;
 			// Only fully opaque pixels become cells to fill. Any partial alpha is treated as
 			// empty.
-			if(pix[iii].a == 1)
+			if(pix[pixel].a == 1)
 			{
 				child.GetComponent<Image>().color = one;
 				totalBlockDesign++;
