@@ -456,13 +456,13 @@ public class touch : MonoBehaviour
 		Vector3 spawnP = new Vector3(UnityEngine.Random.Range(-500 , 500) , UnityEngine.Random.Range(-500, 500) , 0);
 		
 		int coin = UnityEngine.Random.value < 0.5 ? 0 : 1;
-		Sprite id = coin == 0 ? power1 : power2;
+		Sprite icon = coin == 0 ? power1 : power2;
 		
-		GameObject gg = Instantiate(power, spawnP , Quaternion.identity);
-		gg.transform.SetParent(WallUI , false);
-		gg.GetComponent<powerHandler>().touche = this;
-		gg.GetComponent<powerHandler>().powaId = coin;
-		gg.transform.GetChild(0).GetComponent<Image>().sprite = id;
+		GameObject powerObject = Instantiate(power, spawnP , Quaternion.identity);
+		powerObject.transform.SetParent(WallUI , false);
+		powerObject.GetComponent<powerHandler>().touche = this;
+		powerObject.GetComponent<powerHandler>().powaId = coin;
+		powerObject.transform.GetChild(0).GetComponent<Image>().sprite = icon;
 		
 		// Later powers come every 120 to 240 seconds for the whole session.
 		Invoke("SpawnPower" , UnityEngine.Random.Range(120 , 240));
@@ -521,9 +521,9 @@ public class touch : MonoBehaviour
 			p2.startColor = Color.white;
 		}
 		
-		GameObject ss = Instantiate(destroyFx , ikcube.transform.position , Quaternion.identity);
+		GameObject fx = Instantiate(destroyFx , ikcube.transform.position , Quaternion.identity);
 		
-		Destroy(ss , 1.2f);
+		Destroy(fx , 1.2f);
 
 		if(filler != null)
 			Destroy(filler);
@@ -642,14 +642,14 @@ public class touch : MonoBehaviour
 			
 			if(descurlevel == predescurlevel)
 			{
-				bool vc = false;
-				while(!vc)
+				bool found = false;
+				while(!found)
 				{
 					descurlevel = UnityEngine.Random.Range(3 , 20);
 				
 					if(descurlevel != predescurlevel)
 					{
-						vc = true;
+						found = true;
 					}
 				}
 			}
@@ -1358,8 +1358,8 @@ public class touch : MonoBehaviour
 		if ((totalBlockDesign - totalBlockcur) < 0)
 			return;
 		
-		bool vc = false;
-		while (!vc)
+		bool found = false;
+		while (!found)
 		{
 			// Integer Range excludes the upper bound, so this picks a child from 0 to 80, matching
 			// the 81 cells.
@@ -1369,7 +1369,7 @@ public class touch : MonoBehaviour
 			if(child1.GetComponent<Image>().color == one)
 			{
 				child1.GetComponent<Image>().color = oneB;
-				vc = true;
+				found = true;
 			}
 		}
 		
@@ -1585,11 +1585,11 @@ public class touch : MonoBehaviour
 	
 	private void RequestInterstitial()
     {
-		string ac1 = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
 		if(this.interstitial != null)
 			this.interstitial.Destroy();
-        this.interstitial = new InterstitialAd(ac1);
+        this.interstitial = new InterstitialAd(adUnitId);
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         interstitial.OnAdOpening += HandleOnAdOpened;
